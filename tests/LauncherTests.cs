@@ -26,25 +26,22 @@ public class LauncherTests
         }
     }
 
-    [Fact]
-    public void SCRChangerRunsItsScriptWithTheRuntimeLibraries()
+    /// <summary>
+    /// Each launcher registers every runtime library from its resources and hands its script
+    /// parts and arguments to the engine.
+    /// </summary>
+    [Theory]
+    [InlineData("001_part", "SCRChanger", "SCRChanger: 13 script parts, 10 libraries (utopiat.Host.dll, Produire.Core.dll, "
+        + "Produire.CoreLibrary.dll, Produire.Crypto.dll, Produire.Data.dll, Produire.File.dll, Produire.Network.dll, "
+        + "Produire.SystemInfo.dll, Produire.WinControl.dll, utopiat.Control.dll), arguments: one two")]
+    [InlineData("003_part", "SpecialFolderNavigator", "SpecialFolderNavigator: 7 script parts, 9 libraries (utopiat.Host.dll, "
+        + "Produire.Core.dll, Produire.CoreLibrary.dll, Produire.Crypto.dll, Produire.Data.dll, Produire.Network.dll, "
+        + "Produire.SystemInfo.dll, Produire.WinControl.dll, utopiat.Control.dll), arguments: one two")]
+    public void LauncherRunsItsScriptWithTheRuntimeLibraries(string part, string program, string expected)
     {
         int exitCode;
-        string line = Run("001_part", "SCRChanger", out exitCode);
+        string line = Run(part, program, out exitCode);
         Assert.Equal(0, exitCode);
-        Assert.Equal("SCRChanger: 13 script parts, 10 libraries (utopiat.Host.dll, Produire.Core.dll, Produire.CoreLibrary.dll, "
-            + "Produire.Crypto.dll, Produire.Data.dll, Produire.File.dll, Produire.Network.dll, Produire.SystemInfo.dll, "
-            + "Produire.WinControl.dll, utopiat.Control.dll), arguments: one two", line);
-    }
-
-    [Fact]
-    public void SpecialFolderNavigatorRunsItsScriptWithTheRuntimeLibraries()
-    {
-        int exitCode;
-        string line = Run("003_part", "SpecialFolderNavigator", out exitCode);
-        Assert.Equal(0, exitCode);
-        Assert.Equal("SpecialFolderNavigator: 7 script parts, 9 libraries (utopiat.Host.dll, Produire.Core.dll, Produire.CoreLibrary.dll, "
-            + "Produire.Crypto.dll, Produire.Data.dll, Produire.Network.dll, Produire.SystemInfo.dll, "
-            + "Produire.WinControl.dll, utopiat.Control.dll), arguments: one two", line);
+        Assert.Equal(expected, line);
     }
 }
