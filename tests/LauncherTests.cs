@@ -8,10 +8,10 @@ public class LauncherTests
     /// <summary>
     /// Runs a launcher built in the same configuration as this test project, with Mono.
     /// </summary>
-    static string Run(string part, string program, out int exitCode)
+    static string Run(string program, out int exitCode)
     {
         DirectoryInfo configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent;
-        string exe = Path.Combine(configuration.Parent.Parent.Parent.FullName, part, "bin", configuration.Name, "net48", program + ".exe");
+        string exe = Path.Combine(configuration.Parent.Parent.Parent.FullName, program, "bin", configuration.Name, "net48", program + ".exe");
         ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" one two")
         {
             UseShellExecute = false,
@@ -31,16 +31,16 @@ public class LauncherTests
     /// parts and arguments to the engine.
     /// </summary>
     [Theory]
-    [InlineData("001_part", "SCRChanger", "SCRChanger: 13 script parts, 10 libraries (utopiat.Host.dll, Produire.Core.dll, "
+    [InlineData("SCRChanger", "SCRChanger: 13 script parts, 10 libraries (utopiat.Host.dll, Produire.Core.dll, "
         + "Produire.CoreLibrary.dll, Produire.Crypto.dll, Produire.Data.dll, Produire.File.dll, Produire.Network.dll, "
         + "Produire.SystemInfo.dll, Produire.WinControl.dll, utopiat.Control.dll), arguments: one two")]
-    [InlineData("003_part", "SpecialFolderNavigator", "SpecialFolderNavigator: 7 script parts, 9 libraries (utopiat.Host.dll, "
+    [InlineData("SpecialFolderNavigator", "SpecialFolderNavigator: 7 script parts, 9 libraries (utopiat.Host.dll, "
         + "Produire.Core.dll, Produire.CoreLibrary.dll, Produire.Crypto.dll, Produire.Data.dll, Produire.Network.dll, "
         + "Produire.SystemInfo.dll, Produire.WinControl.dll, utopiat.Control.dll), arguments: one two")]
-    public void LauncherRunsItsScriptWithTheRuntimeLibraries(string part, string program, string expected)
+    public void LauncherRunsItsScriptWithTheRuntimeLibraries(string program, string expected)
     {
         int exitCode;
-        string line = Run(part, program, out exitCode);
+        string line = Run(program, out exitCode);
         Assert.Equal(0, exitCode);
         Assert.Equal(expected, line);
     }
