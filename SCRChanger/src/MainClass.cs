@@ -72,8 +72,7 @@ class MainClass
     {
         System.Windows.Forms.Application.EnableVisualStyles();
         System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-        MainClass main = new MainClass();
-        main.RunCode(args);
+        new MainClass().RunCode(args);
     }
     void RunCode(string[] args)
     {
@@ -83,29 +82,28 @@ class MainClass
         // the line above.
         AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(Resolve);
         Produire.TypeModel.PluginManager.LoadBaseLibrary();
-        Produire.TypeModel.PluginManager plmn = new Produire.TypeModel.PluginManager();
+        Produire.TypeModel.PluginManager manager = new Produire.TypeModel.PluginManager();
         // Each library is registered with the file name it would have on disk, so the engine can
         // treat it as though it had been loaded from that file.
-        plmn.LoadAsStandard(list["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
-        plmn.LoadAsStandard(list["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
-        plmn.LoadAsStandard(list["Produire.CoreLibrary, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.CoreLibrary.dll");
-        plmn.LoadAsStandard(list["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Crypto.dll");
-        plmn.LoadAsStandard(list["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.dll");
-        plmn.LoadAsStandard(list["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
-        plmn.LoadAsStandard(list["Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Network.dll");
-        plmn.LoadAsStandard(list["Produire.SystemInfo, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.SystemInfo.dll");
-        plmn.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
-        plmn.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
-        System.Reflection.Assembly saa = Assembly.GetEntryAssembly();
+        manager.LoadAsStandard(list["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
+        manager.LoadAsStandard(list["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
+        manager.LoadAsStandard(list["Produire.CoreLibrary, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.CoreLibrary.dll");
+        manager.LoadAsStandard(list["Produire.Crypto, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Crypto.dll");
+        manager.LoadAsStandard(list["Produire.Data, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Data.dll");
+        manager.LoadAsStandard(list["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
+        manager.LoadAsStandard(list["Produire.Network, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Network.dll");
+        manager.LoadAsStandard(list["Produire.SystemInfo, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.SystemInfo.dll");
+        manager.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
+        manager.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
+        Assembly entryAssembly = Assembly.GetEntryAssembly();
         // The notifier is set before the engine is created, so that messages are shown in windows.
         Produire.ScriptEngine.SetMessageNotifier(new Produire.CoreLibrary.WinFormMessageNotifier());
 		se = new Produire.ScriptEngine();
-        Produire.ScriptEngine scriptEngine = se;
-        scriptEngine.ApplicationArguments = args;
-        scriptEngine.SetDreamer();
+        se.ApplicationArguments = args;
+        se.SetDreamer();
         // The script is split into thirteen resources of the entry assembly, the first one plus
         // parts 1 to 12, all passed in together as one source unit.
-        Produire.Parser.SourceUnit sourceUnit = Produire.Parser.SourceUnit.Load(saa, "SCRChanger", "SCRChanger.rdrx", "SCRChanger1.rdrx", "SCRChanger2.rdrx", "SCRChanger3.rdrx", "SCRChanger4.rdrx", "SCRChanger5.rdrx", "SCRChanger6.rdrx", "SCRChanger7.rdrx", "SCRChanger8.rdrx", "SCRChanger9.rdrx", "SCRChanger10.rdrx", "SCRChanger11.rdrx", "SCRChanger12.rdrx");
-        scriptEngine.Run(sourceUnit, plmn);
+        Produire.Parser.SourceUnit sourceUnit = Produire.Parser.SourceUnit.Load(entryAssembly, "SCRChanger", "SCRChanger.rdrx", "SCRChanger1.rdrx", "SCRChanger2.rdrx", "SCRChanger3.rdrx", "SCRChanger4.rdrx", "SCRChanger5.rdrx", "SCRChanger6.rdrx", "SCRChanger7.rdrx", "SCRChanger8.rdrx", "SCRChanger9.rdrx", "SCRChanger10.rdrx", "SCRChanger11.rdrx", "SCRChanger12.rdrx");
+        se.Run(sourceUnit, manager);
     }
 }
