@@ -27,16 +27,16 @@ internal class MainClass
 		ResolveEventArgs e
 	){
 		var name = e.Name;
-		Assembly R = null;
+		Assembly result = null;
 		// The first lookup of a name stores null before loading, so a re-entrant or repeated
 		// request for a name that fails to load returns null instead of retrying.
 		if(list.ContainsKey(name) == false){
 			list[name] = null;
 			try{
-				R = Assembly.Load((byte[])rm.GetObject(name));
+				result = Assembly.Load((byte[])rm.GetObject(name));
 				// Stored under the loaded assembly's FullName, which may differ from the requested
 				// name; if it does, list[name] stays null and this request returns null.
-				list[R.FullName] = R;
+				list[result.FullName] = result;
 			}
 			catch{}
 		}
@@ -107,7 +107,7 @@ internal class MainClass
 		manager.LoadAsStandard(list["Produire.SystemInfo, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.SystemInfo.dll");
 		manager.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
 		manager.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
-		Assembly currentAssembly = Assembly.GetEntryAssembly();
+		Assembly entryAssembly = Assembly.GetEntryAssembly();
 		// Set before the engine is created.
 		ScriptEngine.SetMessageNotifier(new Produire.CoreLibrary.WinFormMessageNotifier());
 		se = new ScriptEngine();
@@ -115,7 +115,7 @@ internal class MainClass
 		se.SetDreamer();
 		se.SetInvokeControl();
 		// The script files are read from the entry assembly's resources under these names.
-		SourceUnit sourceUnit = SourceUnit.Load(currentAssembly, "SpecialFolderNavigator", new string[] { "SpecialFolderNavigator.rdrx", "SpecialFolderNavigator1.rdrx", "SpecialFolderNavigator2.rdrx", "SpecialFolderNavigator3.rdrx", "SpecialFolderNavigator4.rdrx", "SpecialFolderNavigator5.rdrx", "SpecialFolderNavigator6.rdrx" });
+		SourceUnit sourceUnit = SourceUnit.Load(entryAssembly, "SpecialFolderNavigator", new string[] { "SpecialFolderNavigator.rdrx", "SpecialFolderNavigator1.rdrx", "SpecialFolderNavigator2.rdrx", "SpecialFolderNavigator3.rdrx", "SpecialFolderNavigator4.rdrx", "SpecialFolderNavigator5.rdrx", "SpecialFolderNavigator6.rdrx" });
 		se.Run(sourceUnit, manager);
 	 }
 
@@ -126,7 +126,6 @@ internal class MainClass
 	public static void Main(string[] args) {
 		Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
-		MainClass mc = new MainClass();
-		mc.RunCode(args);
+		new MainClass().RunCode(args);
     }
 }
