@@ -18,23 +18,23 @@ namespace GetSpecialFolder
                 // Looks up the shell automation object by its ProgID and creates it late-bound, so
                 // no interop assembly is referenced. The dynamic calls below need the
                 // Microsoft.CSharp runtime binder.
-                Type t = Type.GetTypeFromProgID("Shell.Application");
-                dynamic shell = Activator.CreateInstance(t);
+                Type shellType = Type.GetTypeFromProgID("Shell.Application");
+                dynamic shell = Activator.CreateInstance(shellType);
 
                 // The argument is a "shell:" moniker such as "shell:Downloads", not a file path.
                 // Namespace gives back null when the shell cannot resolve it, and then the
                 // Self.Path access below throws.
-                dynamic specialFolders = shell.Namespace(FolderName);
+                dynamic folder = shell.Namespace(FolderName);
 
                 // Self is the folder's own item, and its Path is the file-system location as the
                 // shell resolves it on this machine.
-                string fo = specialFolders.Self.Path;
+                string folderPath = folder.Self.Path;
 
                 // Releases the shell object only on success. If any step above throws, the
                 // reference is left for the runtime to release later.
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(shell);
 
-                return fo;
+                return folderPath;
             }
             catch
             {
